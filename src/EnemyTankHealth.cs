@@ -1,0 +1,23 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Mirrors the HP of the Tank on a parent object into this slider; the slider must sit below that
+/// tank.
+/// </summary>
+public class EnemyTankHealth : MonoBehaviour
+{
+    private Slider healthSlider;
+
+    void Start()
+    {
+        healthSlider = GetComponent<Slider>();
+        healthSlider.maxValue = (float)GetComponentInParent<Tank>().HP;
+        healthSlider.value = healthSlider.maxValue;
+    }
+
+    void Update()
+    {
+        healthSlider.value = (float)GetComponentInParent<Tank>().HP;
+    }
+}
