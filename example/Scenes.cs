@@ -74,6 +74,12 @@ public static class Scenes
 		aim.raycastPoint1 = camera.transform;
 		aim.crossHairImage = Mark("CameraCrossHair", camera).GetComponent<Image>();
 
+		// The targets come before the HUD, so that a kill shows on it in the same frame.
+		var handler = Go("LevelHandler").AddComponent<LevelHandler>();
+		handler.levels = Enumerable.Range(1, 9).Select(i => Level("Level" + i, i, new Vector3(100 * (i - 1), 0, 0))).ToArray();
+		handler.SurvivalModeLevel = Level("Survival", 3, new Vector3(1000, 0, 0));
+		handler.EnemiesLevelCounter = Enumerable.Range(2, 9).ToArray();
+
 		var hud = Go("GameUI");
 		var ui = hud.AddComponent<GameUIController>();
 		ui.audioSource = hud.AddComponent<AudioSource>();
@@ -92,10 +98,6 @@ public static class Scenes
 		ui.bestScoreSurvivalModeTextGamePlay = Label("Best", best);
 		ui.newBestScore = Mark("NewBest", best).GetComponent<Image>();
 
-		var handler = Go("LevelHandler").AddComponent<LevelHandler>();
-		handler.levels = Enumerable.Range(1, 9).Select(i => Level("Level" + i, i, new Vector3(100 * (i - 1), 0, 0))).ToArray();
-		handler.SurvivalModeLevel = Level("Survival", 3, new Vector3(1000, 0, 0));
-		handler.EnemiesLevelCounter = Enumerable.Range(2, 9).ToArray();
 		handler.totalTaregtsTextObjectiveDialogue = Label("TargetCount", ui.objectiveDialogue);
 
 		var time = Go("Timer").AddComponent<TimeManager>();

@@ -8,6 +8,7 @@ using UnityEngine.UI;
 public class EnemyTankHealth : MonoBehaviour
 {
     private Slider healthSlider;
+    private bool killed;
 
     void Start()
     {
@@ -19,5 +20,11 @@ public class EnemyTankHealth : MonoBehaviour
     void Update()
     {
         healthSlider.value = (float)GetComponentInParent<Tank>().HP;
+        // The target counts as killed once, in the frame its HP reaches 0.
+        if (!killed && healthSlider.value <= 0)
+        {
+            killed = true;
+            Constants.killCounter++;
+        }
     }
 }

@@ -64,6 +64,12 @@ public class GameUIController : MonoBehaviour {
 		if(Constants.levelMode!="SurvivalMode")
 		{
 			totalTargetText.text =""+ Constants.killCounter + "/" + Constants.totalEnemies;
+			// The story round is won once, when the last target falls, unless it has already failed
+			// or timed out.
+			if(Constants.killCounter == Constants.totalEnemies && !Constants.GameCompleted && !Constants.GameFailed && !Constants.timeUp)
+			{
+				GameCompleted();
+			}
 		}
 		else
 		{

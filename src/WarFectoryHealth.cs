@@ -7,6 +7,7 @@ using UnityEngine.UI;
 public class WarFectoryHealth : MonoBehaviour {
 
 	private Slider healthSlider;
+	private bool killed;
 	
 	void Start ()
 	{
@@ -18,5 +19,11 @@ public class WarFectoryHealth : MonoBehaviour {
 	void Update ()
 	{
 		healthSlider.value = (float)GetComponentInParent<Warfactory>().HP;
+		// The target counts as killed once, in the frame its HP reaches 0.
+		if(!killed && healthSlider.value <= 0)
+		{
+			killed = true;
+			Constants.killCounter++;
+		}
 	}
 }
