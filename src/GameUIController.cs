@@ -191,6 +191,8 @@ public class GameUIController : MonoBehaviour {
 
 	public void Next()
 	{
+		// As in Home: timeScale is 0 here and would stay 0 into the next scene.
+		Time.timeScale=1;
 		audioSource.PlayOneShot(buttonSound);
 		Constants.level++;
 		// Reaching level 10 sends the player back to the menu instead of loading another gameplay

@@ -53,6 +53,7 @@ public class MenuUIManager : MonoBehaviour {
         
         aud.PlayOneShot(buttonSound);
         playAnimation(robotSelectionBg,modeSelectionBg);
+		robotSelectionBgFireButton.SetActive(true);
 
     }
     public void PlayRobotSelection()
@@ -89,7 +90,7 @@ public class MenuUIManager : MonoBehaviour {
     {
         aud.PlayOneShot(buttonSound);
         playAnimation(modeSelectionBg,levelSelectionBg);
-        robotSelectionBgFireButton.SetActive(true);
+        robotSelectionBgFireButton.SetActive(false);
     }
 
     public void PlayLevelSelection()

@@ -340,8 +340,9 @@ public class GameTests
 		Assert.NotNull(Go("Level2"));
 		Constants.level = 9;
 		Get<GameUIController>().Next();
-		Run(0.04f);
+		Host.Frame(0.02f);
 		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.Equal(1, Time.timeScale);
 
 		ui = Round("StoryMode", 1);
 		ui.GamePaused();
