@@ -13,13 +13,13 @@ public class EnemyTankHealth : MonoBehaviour
     void Start()
     {
         healthSlider = GetComponent<Slider>();
-        healthSlider.maxValue = (float)GetComponentInParent<Tank>().HP;
+        healthSlider.maxValue = GetComponentInParent<Tank>().HP;
         healthSlider.value = healthSlider.maxValue;
     }
 
     void Update()
     {
-        healthSlider.value = (float)GetComponentInParent<Tank>().HP;
+        healthSlider.value = GetComponentInParent<Tank>().HP;
         // The target counts as killed once, in the frame its HP reaches 0.
         if (!killed && healthSlider.value <= 0)
         {

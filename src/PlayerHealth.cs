@@ -10,7 +10,7 @@ public class PlayerHealth : MonoBehaviour {
 		healthSlider = GetComponent<Slider>();
 		// selectedRobots picks both the tank and its starting HP, so it must be a valid index into
 		// playerTank.
-		healthSlider.maxValue = (float)playerTank[Constants.selectedRobots].GetComponent<Tank>().HP;
+		healthSlider.maxValue = playerTank[Constants.selectedRobots].GetComponent<Tank>().HP;
 		healthSlider.value = healthSlider.maxValue;
 	}
 	
@@ -29,7 +29,7 @@ public class PlayerHealth : MonoBehaviour {
 			// 0.
 			if(playerTank[Constants.selectedRobots])
 			{
-				healthSlider.value = (float)playerTank[Constants.selectedRobots].GetComponent<Tank>().HP;
+				healthSlider.value = playerTank[Constants.selectedRobots].GetComponent<Tank>().HP;
 			}
 			else
 			{

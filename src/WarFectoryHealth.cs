@@ -12,13 +12,13 @@ public class WarFectoryHealth : MonoBehaviour {
 	void Start ()
 	{
 		healthSlider = GetComponent<Slider>();
-		healthSlider.maxValue =(float)GetComponentInParent<Warfactory>().HP;
+		healthSlider.maxValue =GetComponentInParent<Warfactory>().HP;
 		healthSlider.value = healthSlider.maxValue;
 	}
 	
 	void Update ()
 	{
-		healthSlider.value = (float)GetComponentInParent<Warfactory>().HP;
+		healthSlider.value = GetComponentInParent<Warfactory>().HP;
 		// The target counts as killed once, in the frame its HP reaches 0.
 		if(!killed && healthSlider.value <= 0)
 		{
